@@ -1235,7 +1235,7 @@ namespace dalvitia.elaunch.ui
          this.workspaceField.AutoScrollMargin = ((System.Drawing.Size)(resources.GetObject("workspaceField.AutoScrollMargin")));
          this.workspaceField.AutoScrollMinSize = ((System.Drawing.Size)(resources.GetObject("workspaceField.AutoScrollMinSize")));
          this.workspaceField.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("workspaceField.BackgroundImage")));
-         this.workspaceField.BrowseType = dalvitia.ncommons.ui.BrowseBase.BrowseFor.FOLDER;
+         this.workspaceField.BrowseType = dalvitia.ncommons.ui.BrowseBase.BrowseFor.Folder;
          this.workspaceField.CausesValidation = false;
          this.workspaceField.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("workspaceField.Dock")));
          this.workspaceField.Enabled = ((bool)(resources.GetObject("workspaceField.Enabled")));

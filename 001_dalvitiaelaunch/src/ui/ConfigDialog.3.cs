@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using dalvitia.elaunch.model;
 using dalvitia.ncommons.ui;
-using dalvitia.ncommons.util;
+using dalvitia.ncommons.utils;
 
 
 namespace dalvitia.elaunch.ui {
