@@ -15,10 +15,21 @@ namespace dalvitia.elaunch.shell
         private NativeMethods()
         {}
 
-        /** Places a message in the message queue of the message's window and returns at once. */
+        /**
+         * Places a message in the message queue of the message's window and returns at once; false
+         * where there is no user32 to post it (as under Mono).
+         */
         public static bool PostMessage(Message msg)
         {
-            return PostMessage(msg.HWnd, msg.Msg, msg.WParam, msg.LParam);
+            try {
+                return PostMessage(msg.HWnd, msg.Msg, msg.WParam, msg.LParam);
+            }
+            catch (DllNotFoundException) {
+                return false;
+            }
+            catch (EntryPointNotFoundException) {
+                return false;
+            }
         }
 
         [DllImport("user32.dll")]

@@ -72,7 +72,7 @@ namespace dalvitia.elaunch.ui
 			this.dblClickGroup.Controls.Add(this.editRadio);
 			this.dblClickGroup.Location = new System.Drawing.Point(8, 8);
 			this.dblClickGroup.Name = "dblClickGroup";
-			this.dblClickGroup.Size = new System.Drawing.Size(304, 72);
+			this.dblClickGroup.Size = new System.Drawing.Size(364, 72);
 			this.dblClickGroup.TabIndex = 0;
 			this.dblClickGroup.TabStop = false;
 			this.dblClickGroup.Text = "Double-clicking a configuration";
@@ -81,7 +81,7 @@ namespace dalvitia.elaunch.ui
 			// 
 			this.runRadio.Location = new System.Drawing.Point(16, 20);
 			this.runRadio.Name = "runRadio";
-			this.runRadio.Size = new System.Drawing.Size(272, 20);
+			this.runRadio.Size = new System.Drawing.Size(332, 20);
 			this.runRadio.TabIndex = 0;
 			this.runRadio.Text = "&Launches it";
 			// 
@@ -89,7 +89,7 @@ namespace dalvitia.elaunch.ui
 			// 
 			this.editRadio.Location = new System.Drawing.Point(16, 44);
 			this.editRadio.Name = "editRadio";
-			this.editRadio.Size = new System.Drawing.Size(272, 20);
+			this.editRadio.Size = new System.Drawing.Size(332, 20);
 			this.editRadio.TabIndex = 1;
 			this.editRadio.Text = "&Opens it for editing";
 			// 
@@ -97,7 +97,7 @@ namespace dalvitia.elaunch.ui
 			// 
 			this.closeOnLaunchCheck.Location = new System.Drawing.Point(16, 88);
 			this.closeOnLaunchCheck.Name = "closeOnLaunchCheck";
-			this.closeOnLaunchCheck.Size = new System.Drawing.Size(296, 20);
+			this.closeOnLaunchCheck.Size = new System.Drawing.Size(356, 20);
 			this.closeOnLaunchCheck.TabIndex = 1;
 			this.closeOnLaunchCheck.Text = "&Close this window when Eclipse is launched";
 			// 
@@ -105,13 +105,13 @@ namespace dalvitia.elaunch.ui
 			// 
 			this.shellMenuCheck.Location = new System.Drawing.Point(16, 112);
 			this.shellMenuCheck.Name = "shellMenuCheck";
-			this.shellMenuCheck.Size = new System.Drawing.Size(296, 20);
+			this.shellMenuCheck.Size = new System.Drawing.Size(356, 20);
 			this.shellMenuCheck.TabIndex = 2;
-			this.shellMenuCheck.Text = "Add the configurations to the folder &menu in Explorer";
+			this.shellMenuCheck.Text = "Add the configurations to Explorer's folder &menu";
 			// 
 			// okButton
 			// 
-			this.okButton.Location = new System.Drawing.Point(152, 144);
+			this.okButton.Location = new System.Drawing.Point(212, 144);
 			this.okButton.Name = "okButton";
 			this.okButton.Size = new System.Drawing.Size(75, 23);
 			this.okButton.TabIndex = 3;
@@ -121,7 +121,7 @@ namespace dalvitia.elaunch.ui
 			// cancelButton
 			// 
 			this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.cancelButton.Location = new System.Drawing.Point(237, 144);
+			this.cancelButton.Location = new System.Drawing.Point(297, 144);
 			this.cancelButton.Name = "cancelButton";
 			this.cancelButton.Size = new System.Drawing.Size(75, 23);
 			this.cancelButton.TabIndex = 4;
@@ -131,7 +131,7 @@ namespace dalvitia.elaunch.ui
 			// 
 			this.AcceptButton = this.okButton;
 			this.CancelButton = this.cancelButton;
-			this.ClientSize = new System.Drawing.Size(320, 176);
+			this.ClientSize = new System.Drawing.Size(380, 176);
 			this.Controls.Add(this.dblClickGroup);
 			this.Controls.Add(this.closeOnLaunchCheck);
 			this.Controls.Add(this.shellMenuCheck);
