@@ -4,6 +4,7 @@
 // runtime, the class and the assembly) and calls the class's [ComRegisterFunction];
 // unregistering calls [ComUnregisterFunction] and removes the CLSID key. It is compiled into the
 // launcher where it is not built on Windows, so that the compiler takes it over mscorlib's class.
+using System.Collections;
 using System.Reflection;
 using Microsoft.Win32;
 
@@ -55,7 +56,7 @@ namespace System.Runtime.InteropServices {
             ComVisibleAttribute assemblyVisible =
                 (ComVisibleAttribute) Attribute.GetCustomAttribute(assembly, typeof(ComVisibleAttribute));
             bool visibleByDefault = assemblyVisible == null || assemblyVisible.Value;
-            Collections.ArrayList classes = new Collections.ArrayList();
+            ArrayList classes = new ArrayList();
             foreach (Type type in assembly.GetTypes()) {
                 if (!type.IsClass || !type.IsPublic || type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) {
                     continue;

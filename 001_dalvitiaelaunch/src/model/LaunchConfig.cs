@@ -444,13 +444,7 @@ namespace dalvitia.elaunch.model {
                             throw new ValidationException("Unknown configuration element: " + element);
                     }
                 }
-                catch (FormatException ex) {
-                    throw new ValidationException(element + ": " + ex.Message);
-                }
-                catch (OverflowException ex) {
-                    throw new ValidationException(element + ": " + ex.Message);
-                }
-                catch (ArgumentException ex) {
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException || ex is ArgumentException) {
                     throw new ValidationException(element + ": " + ex.Message);
                 }
             }
