@@ -46,6 +46,12 @@ namespace dalvitia.elaunch.tests
             Assert.StartsWith("Usage: elaunch\n", messages[0]);
             Assert.Contains("/c:value\t Launch the specified configuration", messages[0]);
             Assert.StartsWith("Unrecognized command line switch: x\nUsage: elaunch", messages[1]);
+
+            // A value switch given no value, and a plain switch given one, are usage errors too.
+            messages = Process(form, "elaunch.exe", "/c", "/r:yes");
+            Assert.Equal(2, messages.Count);
+            Assert.StartsWith("Unrecognized command line switch: c\n", messages[0]);
+            Assert.StartsWith("Unrecognized command line switch: r\n", messages[1]);
         }
 
         [Fact]

@@ -166,8 +166,7 @@ namespace dalvitia.ncommons.utils
         {
             get { return getMethod.Invoke(propOwner, null); }
             // If a string value is assigned to a bool property or the reverse, the error shows up
-            // here at reflection time. For example, /v:x aimed at a bool switch throws instead of
-            // raising an error message.
+            // here at reflection time. CmdLineArgs reports such switches instead of setting them.
             set { setMethod.Invoke(propOwner, new object[] { value }); }
         }
 
@@ -358,13 +357,14 @@ namespace dalvitia.ncommons.utils
                 Match   m = boolRegex.Match(cmdArg);
                 string  switchName = m.Groups["sname"].Value;
                 CmdSwitch   cmdSw = (CmdSwitch)switches[switchName];
-                if (cmdSw == null) {
+                // A string switch reached this way, as in /o with no value, is reported like an
+                // unknown one.
+                if (cmdSw == null || cmdSw.RequiresValue) {
                     error = true;
                     errorSwitch = switchName;
                 } else {
                     // A bool switch is only ever set to true; nothing on the command line can turn
-                    // it off. A string switch reached this way, as in /o with no value, is handed
-                    // true and throws.
+                    // it off.
                     cmdSw.Value = true;
                 }
                 } else if (valueRegex.IsMatch(cmdArg)) {
@@ -373,7 +373,8 @@ namespace dalvitia.ncommons.utils
                 string  switchName = m.Groups["sname"].Value;
                 string  switchVal = m.Groups["svalue"].Value;
                 CmdSwitch   cmdSw = (CmdSwitch)switches[switchName];
-                if (cmdSw == null) {
+                // A bool switch given a value, as in /v:x, is reported like an unknown one.
+                if (cmdSw == null || !cmdSw.RequiresValue) {
                     error = true;
                     errorSwitch = switchName;
                 } else {
