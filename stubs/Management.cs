@@ -12,7 +12,7 @@ namespace System.Management {
     /// <summary>
     /// Runs a WQL SELECT query.
     /// </summary>
-    public class ManagementObjectSearcher {
+    public class ManagementObjectSearcher : IDisposable {
         private static Regex selectRegex =
             new Regex(@"^\s*SELECT\s+(?<props>.+?)\s+FROM\s+(?<class>\w+)\s*$", RegexOptions.IgnoreCase);
 
@@ -20,6 +20,12 @@ namespace System.Management {
 
         public ManagementObjectSearcher(string queryString) {
             query = queryString;
+        }
+
+        /// <summary>
+        /// Nothing to release: the stand-in holds no WMI connection.
+        /// </summary>
+        public void Dispose() {
         }
 
         /// <summary>
@@ -56,7 +62,7 @@ namespace System.Management {
     /// <summary>
     /// The instances a query returned.
     /// </summary>
-    public class ManagementObjectCollection : IEnumerable {
+    public class ManagementObjectCollection : IEnumerable, IDisposable {
         private ArrayList objects;
 
         internal ManagementObjectCollection(ArrayList objects) {
@@ -66,16 +72,22 @@ namespace System.Management {
         public IEnumerator GetEnumerator() {
             return objects.GetEnumerator();
         }
+
+        public void Dispose() {
+        }
     }
 
     /// <summary>
     /// One instance of a management class.
     /// </summary>
-    public class ManagementObject {
+    public class ManagementObject : IDisposable {
         private PropertyDataCollection properties = new PropertyDataCollection();
 
         public PropertyDataCollection Properties {
             get { return properties; }
+        }
+
+        public void Dispose() {
         }
 
         internal void Add(string name, object value) {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -11,7 +12,8 @@ using Xunit;
 namespace dalvitia.elaunch.tests
 {
     /// <summary>
-    /// The preferences and the export dialog (these need a display: the tests run under Xvfb).
+    /// The dialogs and the controls they are built of (these need a display: the tests run under
+    /// Xvfb).
     /// </summary>
     public class DialogTests
     {
@@ -56,6 +58,68 @@ namespace dalvitia.elaunch.tests
                 form.Show();
 
                 Assert.Equal(new object[] { "a", "c" }, new ArrayList(list.CheckedItems).ToArray());
+
+                // Items added once the data source is gone are shown again unchecked.
+                list.DataSource = null;
+                list.Hide();
+                list.Items.Add("d");
+                list.Show();
+                Assert.Equal(new object[] { "d" }, new ArrayList(list.Items).ToArray());
+                Assert.Empty(list.CheckedItems);
+            }
+        }
+
+        [Fact]
+        public void ABrowseFieldTellsItsOwnerWhenItIsModified()
+        {
+            using (BrowseField field = new BrowseField())
+            {
+                int changes = 0;
+                field.ModifiedChanged += (sender, e) => changes++;
+                field.Modified = true;
+                Assert.Equal(1, changes);
+            }
+        }
+
+        [Fact]
+        public void AZoomedTransparentPictureKeepsItsShapeAndTransparentColour()
+        {
+            using (Bitmap image = new Bitmap(10, 10))
+            using (Bitmap screen = new Bitmap(40, 20))
+            using (Graphics graphics = Graphics.FromImage(screen))
+            using (TransPictureBox box = new TransPictureBox())
+            {
+                using (Graphics g = Graphics.FromImage(image))
+                {
+                    g.Clear(Color.Red);
+                    g.FillRectangle(Brushes.White, 0, 0, 10, 5);
+                }
+                graphics.Clear(Color.Blue);
+                box.Size = screen.Size;
+                box.Image = image;
+                box.SizeMode = PictureBoxSizeMode.Zoom;
+
+                typeof(TransPictureBox).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(box, new object[] { new PaintEventArgs(graphics, box.ClientRectangle) });
+
+                Assert.Equal(Color.Red.ToArgb(), screen.GetPixel(20, 15).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), screen.GetPixel(20, 5).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), screen.GetPixel(5, 15).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void AClearedHeapSizeParsesAsNotGiven()
+        {
+            using (ConfigDialog dialog = new ConfigDialog(Sandbox.ValidConfig("Heap")))
+            {
+                // What the Xms field's binding does with the text the user left: Windows Forms
+                // stores the result only when it is of the property's type.
+                Binding binding = Field<Control>(dialog, "xmsField").DataBindings["Text"];
+                ConvertEventArgs parse = new ConvertEventArgs("", typeof(uint));
+                typeof(Binding).GetMethod("OnParse", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(binding, new object[] { parse });
+
+                Assert.Equal((object) 0u, parse.Value);
             }
         }
 

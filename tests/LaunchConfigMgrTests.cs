@@ -166,6 +166,28 @@ namespace dalvitia.elaunch.tests
         }
 
         [Fact]
+        public void AConfigurationsFileTheSchemaRejectsIsNotOverwritten()
+        {
+            byte[] good = Export(Sandbox.ValidConfig("First"), Sandbox.ValidConfig("Second")).ToArray();
+            string text = Encoding.UTF8.GetString(good);
+            int second = text.LastIndexOf("<Xms>0</Xms>");
+            byte[] bad = Encoding.UTF8.GetBytes(text.Substring(0, second) + "<Xms>lots</Xms>" + text.Substring(second + 12));
+            File.WriteAllBytes(ConfigsFile, bad);
+
+            Assert.Throws<ValidationException>(() => mgr.Count);
+            Assert.Throws<ValidationException>(() => mgr.Add(Sandbox.ValidConfig("Third")));
+            using (FileStream file = WriteFile("third.xml", Export(Sandbox.ValidConfig("Third")).ToArray()))
+            {
+                Assert.Throws<ValidationException>(() => mgr.Import(file));
+            }
+            Assert.Equal(bad, File.ReadAllBytes(ConfigsFile));
+
+            // Mended by hand, the file is read again, whole.
+            File.WriteAllBytes(ConfigsFile, good);
+            Assert.Equal(new[] { "First", "Second" }, mgr.Names);
+        }
+
+        [Fact]
         public void AnExportedShortcutImportsAsTheSameConfiguration()
         {
             LaunchConfig config = Sandbox.ValidConfig("Linked");

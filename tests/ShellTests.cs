@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using dalvitia.elaunch.shell;
 using dalvitia.elaunch.ui;
 using dalvitia.elaunch.utils;
 using Microsoft.Win32;
@@ -9,7 +11,8 @@ using Xunit;
 namespace dalvitia.elaunch.tests
 {
     /// <summary>
-    /// The registry side of the program: the Explorer menu's registration and the Java VM list.
+    /// The registry and shell side of the program: the Explorer menu's registration and structures,
+    /// and the Java VM list.
     /// </summary>
     public class ShellTests
     {
@@ -46,6 +49,16 @@ namespace dalvitia.elaunch.tests
         }
 
         [Fact]
+        public void TheFolderMenusDataStructuresHoldPointerSizedHandles()
+        {
+            // What Menu.Initialize hands to the shell's data object and gets back from it.
+            Assert.Equal(3 * IntPtr.Size, Marshal.SizeOf(typeof(STGMEDIUM)));
+            Assert.Equal(2 * IntPtr.Size, Marshal.OffsetOf(typeof(FORMATETC), "dwAspect").ToInt32());
+            // What Menu.InvokeCommand reads the chosen command from.
+            Assert.Equal(8 + IntPtr.Size, Marshal.OffsetOf(typeof(INVOKECOMMANDINFO), "verb").ToInt32());
+        }
+
+        [Fact]
         public void TheJavaVmListComesFromTheRegistry()
         {
             string home = Sandbox.Dir;
@@ -58,6 +71,9 @@ namespace dalvitia.elaunch.tests
             key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\JavaSoft\Java Runtime Environment\9");
             key.SetValue("JavaHome", home + "-missing");
             key.Close();
+            // Versions left behind without a JavaHome are passed over.
+            Registry.LocalMachine.CreateSubKey(@"SOFTWARE\JavaSoft\Java Runtime Environment\10").Close();
+            Registry.LocalMachine.CreateSubKey(@"SOFTWARE\JavaSoft\Java Development Kit\10").Close();
             // Found under MONO_IOMAP=all as bin/javaw.exe, and without it as a name holding backslashes.
             System.IO.Directory.CreateDirectory(System.IO.Path.Combine(home, "bin"));
             string javaw = home + @"\bin\javaw.exe";

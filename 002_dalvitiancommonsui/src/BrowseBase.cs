@@ -376,8 +376,9 @@ namespace dalvitia.ncommons.ui {
         protected void OnBrowse(object sender, EventArgs e) {
             if( type == BrowseFor.File ) {
                 string pathname = baseControl.Text;
-                // An empty field is skipped because Path.GetDirectoryName rejects an empty string.
-                if( pathname.Length != 0 ) {
+                // An empty field, or one holding characters that no path may hold, is skipped
+                // because Path.GetDirectoryName rejects it.
+                if( pathname.Length != 0 && pathname.IndexOfAny( Path.GetInvalidPathChars() ) == -1 ) {
                     // For example, "C:\data\a.txt" gives "C:\data". A root such as "C:\" gives
                     // null, and Directory.Exists then returns false, so the dialog keeps its
                     // configured start directory.

@@ -297,7 +297,7 @@ namespace dalvitia.ncommons.ui
 		/// <summary>
 		/// Event occuring when the Modified property value changes
 		/// </summary>
-		private event EventHandler ModifiedChanged
+		public event EventHandler ModifiedChanged
 		{
 			// Handlers go straight into the backing delegate, so the event can only be raised
 			// through OnFieldModifiedChanged.

@@ -84,7 +84,7 @@ namespace dalvitia.ncommons.ui
 			// Any change in list data will not fire this event
 			// If the change didn't occur, the itemsChecked array was set before
 			// the data change. This code then updates that array with the new data.
-			if ( isItemChecked != null )
+			if ( isItemChecked != null && ice.Index < isItemChecked.Length )
 				isItemChecked[ ice.Index ] = ( ice.NewValue == CheckState.Checked );
 		}
 
@@ -99,10 +99,10 @@ namespace dalvitia.ncommons.ui
 			// This causes the old data to be restored when the
 			// owning dialog is hidden and is showing NEW data.
 			if ( Visible && isItemChecked != null ) {
-				for ( int i=0; i<Items.Count; i++ ) {
-					// This relies on Items.Count not exceeding the array length, which holds while
-					// items change only through the data source. Each SetItemChecked raises
-					// ItemCheck, and that writes the same value back into the array.
+				for ( int i=0; i<Items.Count && i<isItemChecked.Length; i++ ) {
+					// Items added after the data source was set have no saved state and are left
+					// as they are. Each SetItemChecked raises ItemCheck, and that writes the same
+					// value back into the array.
 					SetItemChecked( i, isItemChecked[ i ] );
 				}
 			}

@@ -130,14 +130,25 @@ namespace dalvitia.ncommons.ui
 						dest = new Rectangle( new Point( destX, destY ), Image.Size );
 						break;
 
+					case PictureBoxSizeMode.Zoom:
+						// The image is scaled to fit the client area, keeping its aspect ratio, and
+						// centred in it.
+						float scale = Math.Min( (float) this.ClientRectangle.Width / Image.Width,
+											   (float) this.ClientRectangle.Height / Image.Height );
+						Size size = new Size( (int) (Image.Width * scale), (int) (Image.Height * scale) );
+						dest = new Rectangle( new Point( (this.ClientRectangle.Width - size.Width) / 2 + this.ClientRectangle.Left,
+											   (this.ClientRectangle.Height - size.Height) / 2 + this.ClientRectangle.Top ), size );
+						break;
+
 					default:
-						// Any other mode, such as Zoom, throws while painting.
+						// Any other mode throws while painting.
 						throw new InvalidOperationException();
 				}
 
 				// Perform the actual painting with transparency
 				pe.Graphics.DrawImage( Image, dest, 0, 0, Image.Width,
 											  Image.Height, GraphicsUnit.Pixel, attrs );
+				attrs.Dispose();
 			}
 		}
 		#endregion

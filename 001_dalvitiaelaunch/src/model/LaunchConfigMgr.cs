@@ -374,8 +374,10 @@ namespace dalvitia.elaunch.model {
         /// </summary>
         /// <param name="inStream">The input stream to read</param>
         public void Import(FileStream inStream) {
-            // Load merges into the current set, and same-named entries from the file replace
-            // existing ones. Save then writes the merged set.
+            // The stored set is read first, as in Add, so a stored file that fails to load is not
+            // saved over. Load merges into the current set, and same-named entries from the file
+            // replace existing ones. Save then writes the merged set.
+            Sync();
             Load(inStream);
             Save();
         }
@@ -450,8 +452,8 @@ namespace dalvitia.elaunch.model {
             if (File.Exists(file)) {
                 try {
                     DateTime configmod = File.GetLastWriteTime(file);
-                    // lastMod is updated before loading, so a file that fails validation is not
-                    // read again until it changes. Clearing first drops entries that were deleted
+                    // lastMod is updated before loading, so listeners of ConfigsChanged that call
+                    // back in do not load again. Clearing first drops entries that were deleted
                     // from the file.
                     if ((lastMod == null) || (configmod > lastMod)) {
                         lastMod = configmod;
@@ -459,6 +461,12 @@ namespace dalvitia.elaunch.model {
                         stream = new FileStream(file, FileMode.Open);
                         Load(stream);
                     }
+                }
+                catch {
+                    // A file that fails validation is read again, and fails again, at each call
+                    // until it is mended, so the partly loaded set is never saved over it.
+                    lastMod = DateTime.MinValue;
+                    throw;
                 }
                 finally {
                     if (stream != null) {

@@ -1,3 +1,5 @@
+using System;
+
 namespace dalvitia.elaunch.shell
 {
     /**
@@ -9,7 +11,7 @@ namespace dalvitia.elaunch.shell
         public CLIPFORMAT cfFormat;
 
         /** Pointer to a DVTARGETDEVICE structure that contains information about the target device for which the data is being composed. */
-        public uint ptd;
+        public IntPtr ptd;
 
         /** One of the value from the DVASPECT enumeration that indicates how much detail should be contained in the rendering. */
         public DVASPECT dwAspect;

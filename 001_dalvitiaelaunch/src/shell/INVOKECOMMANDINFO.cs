@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 
 
@@ -20,14 +21,14 @@ namespace dalvitia.elaunch.shell
          * Window handle to the owner window for the pop-up menu.
          * This may be a dialog window handle also.
          */
-        public uint wnd;
+        public IntPtr wnd;
 
         /**
          * Menu item to carry out, specified as an offset from verbBase.
          * If a private context menu integrated into Microsoft Windows
          * Explorer is used, verb is a pointer to a string.
          */
-        public int verb;
+        public IntPtr verb;
 
         /** Optional parameters passed to invoked menu item. */
         [MarshalAs(UnmanagedType.LPStr)]
@@ -48,6 +49,6 @@ namespace dalvitia.elaunch.shell
          * It was included simply to make it easier to device drivers to pass
          * this structure to the IContextMenu::InvokeCommand method.
          */
-        public uint hIcon;
+        public IntPtr hIcon;
     }
 }

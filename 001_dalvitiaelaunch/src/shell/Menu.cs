@@ -120,13 +120,14 @@ namespace dalvitia.elaunch.shell
             // The verb is either an offset from the first command identifier or a pointer to the
             // command's name.
             string command = null;
-            if ((info.verb & 0xFFFF0000) == 0) {
-                if (info.verb < items.Length) {
-                    command = items[info.verb].command;
+            long verb = info.verb.ToInt64();
+            if ((verb & ~0xFFFFL) == 0) {
+                if (verb < items.Length) {
+                    command = items[verb].command;
                 }
             }
             else {
-                command = Marshal.PtrToStringAnsi(new IntPtr(info.verb));
+                command = Marshal.PtrToStringAnsi(info.verb);
             }
 
             LaunchConfig config = command == null ? null : LaunchConfigMgr.Instance[command];

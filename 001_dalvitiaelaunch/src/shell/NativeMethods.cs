@@ -49,7 +49,7 @@ namespace dalvitia.elaunch.shell
 
         /** Retrieves the name of one of the dropped files. */
         [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
-        public static extern uint DragQueryFile(uint hDrop, uint iFile, StringBuilder lpszFile, int cch);
+        public static extern uint DragQueryFile(IntPtr hDrop, uint iFile, StringBuilder lpszFile, int cch);
 
         /** Tells the shell of an event it should know about. */
         [DllImport("shell32.dll", CharSet = CharSet.Unicode)]

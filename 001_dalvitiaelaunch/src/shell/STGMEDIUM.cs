@@ -1,3 +1,5 @@
+using System;
+
 namespace dalvitia.elaunch.shell
 {
     /** Storage medium structure. */
@@ -7,9 +9,9 @@ namespace dalvitia.elaunch.shell
         public uint tymed;
 
         /** Global memory handle (HGLOBAL) used for the data transfer if the marshaling happens through the GetDataHere method. */
-        public uint hGlobal;
+        public IntPtr hGlobal;
 
         /** Pointer to the object supporting the IUnknown interface that represents the owner of this STGMEDIUM. */
-        public uint pUnkForRelease;
+        public IntPtr pUnkForRelease;
     }
 }

@@ -160,7 +160,7 @@ namespace dalvitia.elaunch.ui
                 // the default conversion.
                 if (e.Value.ToString().Length == 0)
                 {
-                    e.Value = 0;
+                    e.Value = (uint) 0;
                 }
             }
         }

@@ -1222,7 +1222,7 @@ namespace dalvitia.elaunch.ui
 				{
 					try
 					{
-						inFile = new FileStream(pathname, FileMode.Open);
+						inFile = new FileStream(pathname, FileMode.Open, FileAccess.Read);
 						LaunchConfigMgr.Instance.Import(inFile);
 					}
 					catch (Exception ex)

@@ -37,10 +37,12 @@ namespace dalvitia.elaunch.utils {
                             versionSubKey = javaKey.OpenSubKey(javaVersion);
 
                             if (versionSubKey != null) {
-                                javaHome = versionSubKey.GetValue("JavaHome").ToString() + JAVAW_PATH;
-                                // The duplicate check is an exact, case-sensitive string match,
-                                // and a path is kept only if the file exists on disk.
-                                if ((Array.IndexOf(versions.ToArray(), javaHome) == -1) && (System.IO.File.Exists(javaHome))) {
+                                object home = versionSubKey.GetValue("JavaHome");
+                                javaHome = home + JAVAW_PATH;
+                                // A version without a JavaHome is passed over. The duplicate check
+                                // is an exact, case-sensitive string match, and a path is kept only
+                                // if the file exists on disk.
+                                if ((home != null) && (Array.IndexOf(versions.ToArray(), javaHome) == -1) && (System.IO.File.Exists(javaHome))) {
                                     versions.Add(javaHome);
                                 }
                                 versionSubKey.Close();
@@ -63,8 +65,9 @@ namespace dalvitia.elaunch.utils {
                         versionKey = jreKey.OpenSubKey(jreVersion);
 
                         if (versionKey != null) {
-                            javaHome = versionKey.GetValue("JavaHome").ToString() + JAVAW_PATH;
-                            if ((Array.IndexOf(versions.ToArray(), javaHome) == -1) && (System.IO.File.Exists(javaHome))) {
+                            object home = versionKey.GetValue("JavaHome");
+                            javaHome = home + JAVAW_PATH;
+                            if ((home != null) && (Array.IndexOf(versions.ToArray(), javaHome) == -1) && (System.IO.File.Exists(javaHome))) {
                                 versions.Add(javaHome);
                             }
                             versionKey.Close();
