@@ -76,67 +76,65 @@ namespace dalvitia.elaunch.ui {
             var args = (LaunchConfigValidationEventArgs)e;
 
             ResourceManager messages = new ResourceManager("dalvitia.elaunch.Messages", Assembly.GetExecutingAssembly());
-            // Despite its name, key holds the localized message text shown to the user, not a
-            // resource key.
-            string key;
+            string message;
             switch (args.Error) {
             case ValidationErrorType.MissingRequired:
-                key = messages.GetString("validationMessage.MissingRequired");
+                message = messages.GetString("validationMessage.MissingRequired");
                 break;
 
             case ValidationErrorType.FileNotFound:
-                key = messages.GetString("validationMessage.FileNotFound");
+                message = messages.GetString("validationMessage.FileNotFound");
                 break;
 
             case ValidationErrorType.DirectoryNotFound:
-                key = messages.GetString("validationMessage.DirectoryNotFound");
+                message = messages.GetString("validationMessage.DirectoryNotFound");
                 break;
 
             case ValidationErrorType.LoLimit:
                 // The lower limit has separate messages for Xms and Xmx; any other property falls
                 // through to the Xmx wording.
-                key = messages.GetString(args.Property == "Xms" ?
+                message = messages.GetString(args.Property == "Xms" ?
                                          "validationMessage.XmsLoLimit" :
                                          "validationMessage.XmxLoLimit");
                 break;
 
             case ValidationErrorType.HiLimit:
-                key = messages.GetString("validationMessage.HiLimit");
+                message = messages.GetString("validationMessage.HiLimit");
                 break;
 
             case ValidationErrorType.XmsAboveXmx:
-                key = messages.GetString("validationMessage.XmsAboveXmx");
+                message = messages.GetString("validationMessage.XmsAboveXmx");
                 break;
 
             default:
-                key = messages.GetString("validationMessage.General");
+                message = messages.GetString("validationMessage.General");
                 break;
             }
 
             // An unknown property name matches no case, so its message is silently dropped.
             switch (args.Property) {
             case "Name":
-                nameErrorProvider.SetError(configNameField, key);
+                nameErrorProvider.SetError(configNameField, message);
                 break;
 
             case "EclipseLoc":
-                eclipseErrorProvider.SetError(eclipseField, key);
+                eclipseErrorProvider.SetError(eclipseField, message);
                 break;
 
             case "WorkspaceLoc":
-                workspaceErrorProvider.SetError(workspaceField, key);
+                workspaceErrorProvider.SetError(workspaceField, message);
                 break;
 
             case "VMLoc":
-                vmErrorProvider.SetError(vmField, key);
+                vmErrorProvider.SetError(vmField, message);
                 break;
 
             case "Xms":
-                xmsErrorProvider.SetError(xmsCombo, key);
+                xmsErrorProvider.SetError(xmsCombo, message);
                 break;
 
             case "Xmx":
-                xmxErrorProvider.SetError(xmxCombo, key);
+                xmxErrorProvider.SetError(xmxCombo, message);
                 break;
             }
         }
