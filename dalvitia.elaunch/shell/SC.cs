@@ -1,9 +1,9 @@
 namespace dalvitia.elaunch.shell
 {
-    /** Context menu command. */
+    /** System menu command, the wParam of WM.SYSCOMMAND. */
     public enum SC: uint
     {
-        /** The user selected the Help command from the Help menu. */
+        /** Enters help mode: the next control clicked gets a help request. */
         CONTEXTHELP = 0xF180
     }
 }

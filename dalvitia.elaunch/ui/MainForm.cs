@@ -25,8 +25,6 @@ namespace dalvitia.elaunch.ui
 	public class MainForm : System.Windows.Forms.Form
 	{
 		private const string LNK_EXT = ".lnk";
-		private const int WM_SYSCOMMAND = 0x0112;
-		private const int SC_CONTEXTHELP = 0xF180;
 
 		private System.Windows.Forms.MainMenu mainMenu;
 		private System.Windows.Forms.Button newButton;
@@ -1131,8 +1129,7 @@ namespace dalvitia.elaunch.ui
 			{
 				// The preferences dialog sets AddShellMenu, and the registration is brought in
 				// line with it.
-				bool isRegistered = Preferences.Instance.AddShellMenu;
-				if (isRegistered)
+				if (Preferences.Instance.AddShellMenu)
 				{
 					RegisterApp();
 				}
@@ -1398,9 +1395,9 @@ namespace dalvitia.elaunch.ui
 
 		private void OnWhatsThis(object sender, EventArgs e)
 		{
-			// Posting SC_CONTEXTHELP enters the same help mode as the caption's help button, where
+			// Posting SC.CONTEXTHELP enters the same help mode as the caption's help button, where
 			// the next click shows that control's help string.
-			Message msg = Message.Create(Handle, WM_SYSCOMMAND, new IntPtr(SC_CONTEXTHELP), IntPtr.Zero);
+			Message msg = Message.Create(Handle, (int)WM.SYSCOMMAND, new IntPtr((int)SC.CONTEXTHELP), IntPtr.Zero);
 			NativeMethods.PostMessage(msg);
 		}
 
@@ -1422,7 +1419,7 @@ namespace dalvitia.elaunch.ui
 		private void ShowSite(string url)
 		{
 			// Process.Start with a URL opens it through the shell in the default browser.
-			Process p = Process.Start(url);
+			Process.Start(url);
 		}
 	}
 }
