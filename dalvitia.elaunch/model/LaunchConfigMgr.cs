@@ -411,7 +411,7 @@ namespace dalvitia.elaunch.model {
 
                 while (reader.Read()) {
                     if ((reader.NodeType == XmlNodeType.Element) &&
-                        (reader.Name == "Config")) {
+                        (reader.Name == LaunchConfig.ELT_CONFIG)) {
 
                         LaunchConfig config = New();
 

@@ -7,7 +7,7 @@ namespace dalvitia.elaunch.utils {
         /// <summary>
         /// Appended to the JavaHome value, so "C:\jdk" becomes "C:\jdk\bin\javaw.exe".
         /// </summary>
-        private const string JAVAW_PATH = @"\" + "bin" + @"\" + "javaw.exe";
+        private const string JAVAW_PATH = @"\bin\javaw.exe";
         private const string JDK_REG_KEY = @"SOFTWARE\JavaSoft\Java Development Kit";
         private const string JRE_REG_KEY = @"SOFTWARE\JavaSoft\Java Runtime Environment";
 
