@@ -257,7 +257,7 @@ namespace dalvitia.ncommons.ui {
 
 
 
-        #region Registers that no text box provides
+        #region File Dialog Properties that no text box provides
         /// <summary>Indicates whether the dialog box automatically adds an extension to a file name if the user omits the extension.</summary>
         [Category("Behavior"), Description("Indicates whether the dialog box automatically adds an extension to a file name if the user omits the extension."), DefaultValue(true)]
         public bool FileDialogAddExtension {

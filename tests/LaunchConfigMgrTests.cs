@@ -12,7 +12,8 @@ using Xunit;
 namespace dalvitia.elaunch.tests
 {
     /// <summary>
-    /// The jobs on stored configurations: add, edit, duplicate, remove, launch, export and import.
+    /// What a user does with stored configurations: add, edit, duplicate, remove, launch, export
+    /// and import.
     /// </summary>
     public class LaunchConfigMgrTests
     {
